@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Jaltetec.Game;
+
+namespace Sh.Generic
+{
+    public class Bomb : MonoBehaviour
+    {
+        public float healthDamage;
+        public GameObject explosion;
+        private GameObject expl_current;
+        public float ExplosionYOffset;
+        public float destroyDelay;
+
+        void OnTriggerEnter2D(Collider2D other)
+        {
+            if (other.CompareTag("Player"))
+            {
+                // Hidden rather than destroyed so the object lives on to run the delayed Invoke.
+                gameObject.SetActive(false);
+                CreateExplosion();
+
+                if (SingleSound._sound != null)
+                {
+                    SingleSound._sound.PlaySound(20);
+                }
+
+                GameControl.m_control.DecreaseHealth(healthDamage);
+                // The bomb object itself is destroyed together with the explosion after
+                // destroyDelay seconds.
+                Invoke("DestroyExplosion", destroyDelay);
+            }
+        }
+
+        void CreateExplosion()
+        {
+            // Despite the name this is a position, raised by ExplosionYOffset.
+            Vector3 eRot = gameObject.transform.position;
+            eRot.y += ExplosionYOffset;
+
+            expl_current = (GameObject)Instantiate(this.explosion, eRot, gameObject.transform.rotation);
+            expl_current.SetActive(true);
+        }
+
+        void DestroyExplosion()
+        {
+            Destroy(expl_current);
+            Destroy(gameObject);
+        }
+    }
+}
