@@ -1,5 +1,6 @@
 using UnityEngine;
 using Jaltetec;
+using Game = Jaltetec.Game;
 
 namespace Sh
 {
@@ -114,10 +115,10 @@ namespace Sh
                 }
 
                 // The avatar goes to the level whose index equals CompletedLevel; the level
-                // labelled 18 takes it instead when CompletedLevel is 18, one past its index 17.
+                // labelled 18 also takes it when CompletedLevel is 18, one past its index 17.
                 if (LevelToLoad + 1 == 18)
                 {
-                    if (CompletedLevel - 1 == LevelToLoad)
+                    if (CompletedLevel - 1 == LevelToLoad || CompletedLevel == LevelToLoad)
                     {
                         Map._map.SetAvatarPosition(transform);
                     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Jaltetec;
+using Game = Jaltetec.Game;
 
 namespace Sh
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Jaltetec;
+using Game = Jaltetec.Game;
 
 namespace Sh
 {

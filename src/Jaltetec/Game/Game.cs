@@ -11,6 +11,7 @@ namespace Jaltetec.Game
         Level_Enemies,
         Level_Coins,
         Level_Mixed,
+        PZ_ONLY,
     }
 
     /// <summary>
@@ -23,5 +24,15 @@ namespace Jaltetec.Game
         GIFT_LIFE = 0,
         GIFT_HEALTH = 1,
         GIFT_COINS = 2, 
+    }
+
+    /// <summary>
+    /// Indices into Strings.PurchaseMessages, the same as GameConstants.PURCHASE_*.
+    /// </summary>
+    public enum PurchaseStatusCodes
+    {
+        PURCHASE_SUCCESS = GameConstants.PURCHASE_SUCCESS,
+        PURCHASE_CANCELLED = GameConstants.PURCHASE_CANCELLED,
+        PURCHASE_ERROR = GameConstants.PURCHASE_ERROR,
     }
 }

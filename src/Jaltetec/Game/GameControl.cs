@@ -5,6 +5,7 @@ namespace Jaltetec.Game {
 	public class GameControl : MonoBehaviour {
 		#region Variable Declaration
 		public static GameControl m_control;
+		public const int          GUN_COUNT = GameConstants.WEAPON_COUNT;
 		public Level              m_level;
 		public GameUI             m_gameUi;
 		public Weapon             m_weapon;
@@ -203,6 +204,7 @@ namespace Jaltetec.Game {
 		void Update () {
 			HandleInputKeys ();
 			UpdateUI ();
+			m_level.LevelLogic (Time.time);
 		}
 		void OnApplicationPause (bool pause) {
 			// Pauses only during free play, so an open overlay is not replaced by the pause menu.

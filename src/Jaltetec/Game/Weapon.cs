@@ -64,6 +64,7 @@ namespace Jaltetec.Game
 
         public void InitWeaponData()
         {
+            InitIcons();
             SelectedWeapon = BinaryStorage._storage.CurrentWeapon;
 
             for (int wc = 0; wc < 5; wc++)

@@ -21,6 +21,7 @@ public class FBSocial : MonoBehaviour {
 	private bool IsFeed = false;
 	private bool IsAppFeed = false;
 	private float ConnectionTimeOut = 2.0f;
+	public string PingAddress = "8.8.8.8";
 	void Awake() {
 		if(_fbSocial == null) {
 			DontDestroyOnLoad(gameObject);
@@ -55,7 +56,7 @@ public class FBSocial : MonoBehaviour {
 	public IEnumerator CheckConnectionAndProceed() {
 		float startTime;
 		startTime = Time.time;
-		Ping ping = new Ping ("8.8.8.8");
+		Ping ping = new Ping (PingAddress);
 
 		while (true) {
 			if (ping.isDone) {
