@@ -420,14 +420,14 @@ namespace Host
 			Add<GunCollecter>(Thing("GunPickup", 21, 0, 1, 1, true), "gunType", GunType.GUN_PISTOL);
 
 			// Hazards
-			Add<SpikeTile>(Thing("SpikeTile", 28, -1, 2, 0.5f, false), "startDelay", 1, "colorChangeInterval", 2, "colorChangeDuration", 2, "healthDamage", 10);
-			Add<SawControl>(Thing("Saw", 32, 0, 1, 1, true, "Saw"), "HealthDamage", 5, "canMove", true);
+			Add<SpikeTile>(Thing("SpikeTile", 28, -1, 2, 0.5f, false), "startDelay", 1, "colorChangeInterval", 2, "colorChangeDuration", 2, "healthDamage", 2);
+			Add<SawControl>(Thing("Saw", 32, 0, 1, 1, true, "Saw"), "HealthDamage", 1, "canMove", true);
 			Thing("SawStopTop", 32, 3, 1, 0.2f, true).AddComponent<TileCollider>();
 			Thing("SawStopBottom", 32, -1, 1, 0.2f, true).AddComponent<TileCollider>();
 			GameObject axe = Thing("Axe", 36, 1, 0.5f, 2, true);
 			axe.AddComponent<Animator>();
 			Add<Axe>(axe, "AntiClock", true);
-			Add<AxeControl>(axe, "HealthDamage", 15);
+			Add<AxeControl>(axe, "HealthDamage", 2);
 			Add<Bomb>(Thing("Bomb", 40, -0.5f, 0.5f, 0.5f, true), "healthDamage", 30, "explosion", explosion, "ExplosionYOffset", 0.5f, "destroyDelay", 1);
 			GameObject magic = Thing("MagicTile", 44, -1.5f, 2, 0.5f, false);
 			magic.layer = GroundLayer;

@@ -170,7 +170,7 @@ namespace Host
 					continue;
 				Text text = go.GetComponent<Text>();
 				if (text != null && text.text.Length > 0)
-					output.WriteLine("  " + go.name + ": " + text.text.Replace("\n", " / "));
+					output.WriteLine("  " + go.transform.parent.name + "/" + go.name + ": " + text.text.Replace("\n", " / "));
 				if (go.GetComponent<Button>() != null)
 					buttons.Add(go.name);
 				if ((go.name == "Health" || go.name == "Shield") && go.GetComponent<Image>() != null)
@@ -191,6 +191,8 @@ namespace Host
 				if (go.tag == "Player" && go.GetComponent<Rigidbody2D>() != null)
 					output.WriteLine("  Player at " + go.transform.position + ", velocity " + go.GetComponent<Rigidbody2D>().velocity);
 			}
+			if (BGCamera._bg != null)
+				output.WriteLine("  Background offset: " + BGCamera._bg.GetComponent<Renderer>().material.mainTextureOffset);
 			output.WriteLine("  Buttons: " + string.Join(", ", buttons));
 			output.WriteLine("  Played: " + string.Join(", ", StandIn.Played));
 			StandIn.Played.Clear();

@@ -154,7 +154,8 @@ namespace UnityEngine
 		public readonly bool isDone;
 
 		/// <summary>
-		/// Sends one echo request and waits up to a second for the answer.
+		/// Sends one echo request and waits up to a second for the answer; an address that can't be
+		/// pinged is never done.
 		/// </summary>
 		public Ping(string address)
 		{
@@ -162,7 +163,7 @@ namespace UnityEngine
 			{
 				isDone = new System.Net.NetworkInformation.Ping().Send(address, 1000).Status == System.Net.NetworkInformation.IPStatus.Success;
 			}
-			catch (System.Net.NetworkInformation.PingException)
+			catch (Exception e) when (e is System.Net.NetworkInformation.PingException || e is ArgumentException)
 			{
 				isDone = false;
 			}
