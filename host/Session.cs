@@ -183,7 +183,7 @@ namespace Host
 					int stars = 0;
 					for (int s = 1; s <= 3; s++)
 						stars += node.transform.Find("Star_" + s).gameObject.activeSelf ? 1 : 0;
-					bool avatar = (Map._map.PlayerAvatar.transform.position - go.transform.position).x == 0;
+					bool avatar = Mathf.Abs(Map._map.PlayerAvatar.transform.position.x - go.transform.position.x) < 0.01f;
 					output.WriteLine("  " + go.name + ": " + (node.transform.Find("lock").gameObject.activeSelf ? "locked" : stars + " stars") + (avatar ? ", avatar here" : string.Empty));
 				}
 				if (go.name == "Earned")
@@ -191,6 +191,8 @@ namespace Host
 				if (go.tag == "Player" && go.GetComponent<Rigidbody2D>() != null)
 					output.WriteLine("  Player at " + go.transform.position + ", velocity " + go.GetComponent<Rigidbody2D>().velocity);
 			}
+			if (Map._map != null)
+				output.WriteLine("  Map at " + Map._map.transform.position);
 			if (BGCamera._bg != null)
 				output.WriteLine("  Background offset: " + BGCamera._bg.GetComponent<Renderer>().material.mainTextureOffset);
 			output.WriteLine("  Buttons: " + string.Join(", ", buttons));

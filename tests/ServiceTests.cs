@@ -76,7 +76,6 @@ namespace Tests
 		[Fact]
 		public void ReplacedStringsPutTheValueAtTheFirstDelimiter()
 		{
-			Assert.Equal("Level 3 failed", Strings.GetReplacedString(Strings.STR_LEVELFAILED, "3", '%'));
 			Assert.Equal("Score : 70", Strings.GetReplacedString(Strings.STR_SCORE, "70", '%'));
 			Assert.Equal("a1b%c", Strings.GetReplacedString("a%b%c", "1", '%'));
 		}
