@@ -42,12 +42,17 @@ namespace Host
 			for (int i = 0; i < Strings.BulletPrefabs.Length; i++)
 			{
 				string path = Strings.BulletPrefabs[i];
-				GameObject bullet = Thing(path.Substring(path.LastIndexOf('/') + 1), 0, 0, 0.5f, 0.2f, true, Scene.TAG_BULLET);
-				Body(bullet, 0);
-				Add<Bullet>(bullet, "BulletSpeed", speeds[i], "HealthDamage", damages[i]);
-				StandIn.Assets[path] = StandIn.MakeAsset(bullet);
+				StandIn.Assets[path] = BulletPrefab(path.Substring(path.LastIndexOf('/') + 1), speeds[i], damages[i]);
 			}
 			StandIn.Assets[Strings.ParticleRes[GameConstants.PARTICLE_LEVEL_SUCCESS]] = StandIn.MakeAsset(Obj("Success"));
+		}
+
+		static GameObject BulletPrefab(string name, float speed, float damage)
+		{
+			GameObject bullet = Thing(name, 0, 0, 0.5f, 0.2f, true, Scene.TAG_BULLET);
+			Body(bullet, 0);
+			Add<Bullet>(bullet, "BulletSpeed", speed, "HealthDamage", damage);
+			return StandIn.MakeAsset(bullet);
 		}
 
 		#region Helpers
@@ -451,7 +456,7 @@ namespace Host
 			GameObject shooter = Thing("Shooter", 80, 0, 1, 2, true, Scene.TAG_ENEMY);
 			shooter.AddComponent<Animator>().runtimeAnimatorController.animationClips = new[] { new AnimationClip { name = "Fire", length = 0.3f } };
 			Obj("BulletShootPoint", shooter, -1, 0);
-			Add<Enemy>(shooter, "Health", 100, "BulletPrefab", StandIn.Assets[Strings.BulletPrefabs[GameConstants.WEAPON_PISTOL]], "shootDelay", 2,
+			Add<Enemy>(shooter, "Health", 100, "BulletPrefab", BulletPrefab("EnemyBullet", 19, 25), "shootDelay", 2,
 				"radius", 10, "RedTexture", red, "GreenTexture", green);
 			GameObject knight = Thing("Knight", 90, 0, 1, 2, true, Scene.TAG_KNIGHT);
 			Body(knight, 1);

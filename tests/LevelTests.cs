@@ -293,11 +293,13 @@ namespace Tests
 		{
 			ToLevel();
 			Do("run 1.5");
-			Assert.Null(Get("Bullet_Pistol(Clone)"));
+			Assert.Null(Get("EnemyBullet(Clone)"));
 			Do("put Player 75 0", "run 2.5");
-			GameObject bullet = Get("Bullet_Pistol(Clone)");
+			GameObject bullet = Get("EnemyBullet(Clone)");
 			Assert.Equal(new Vector2(-19, 0), bullet.GetComponent<Rigidbody2D>().velocity);
-			Do("contact Player Bullet_Pistol(Clone)");
+			Do("contact EnemyBullet(Clone) Knight");
+			Assert.NotNull(Get("EnemyBullet(Clone)"));
+			Do("contact Player EnemyBullet(Clone)");
 			Assert.Equal(75, Control.GetHealth());
 			Do("put Player 85 0", "run 0.1");
 			Assert.Equal(-1, Get("Shooter").transform.localScale.x);
@@ -311,9 +313,11 @@ namespace Tests
 			Assert.True(Body("Knight").velocity.x < 0);
 			Do("contact Player Knight", "run 1.1");
 			Assert.Equal(90, Control.GetHealth());
-			Assert.Equal(4, StandIn.Drawn.Count(d => d.StartsWith("red")) + StandIn.Drawn.Count(d => d.StartsWith("green")) - 2);
-			for (int i = 0; i < 4; i++)
-				Get("Knight").SendMessage("DecreaseHealth", 25f);
+			Assert.Equal(6, StandIn.Drawn.Count(d => d.StartsWith("red ") || d.StartsWith("green ")));
+			Do("part Player Knight", "contact Player GunPickup");
+			for (int shot = 0; shot < 4; shot++)
+				Do("click Fire", "contact Bullet_Pistol(Clone) Knight");
+			Assert.Null(Get("Knight"));
 			Assert.Equal(200, Control.GetCurrentScore());
 			Assert.Contains("sound sounds/knight_death", StandIn.Played);
 		}
