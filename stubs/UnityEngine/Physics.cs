@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public enum ForceMode2D
 	{
-		Force,
-		Impulse
+		Force
 	}
 
 	public class Rigidbody2D : Component
@@ -18,11 +17,11 @@ namespace UnityEngine
 		public float mass = 1f;
 
 		/// <summary>
-		/// A force acts for one fixed step of 0.02 s; an impulse acts at once.
+		/// The force acts for one fixed step of 0.02 s.
 		/// </summary>
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
 		{
-			velocity += force * ((mode == ForceMode2D.Force ? StandIn.FixedStep : 1f) / mass);
+			velocity += force * (StandIn.FixedStep / mass);
 		}
 
 		public void AddRelativeForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)

@@ -27,11 +27,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-		public Texture2D texture;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { name = texture.name, texture = texture, bounds = new Bounds(Vector3.zero, new Vector3(rect.width, rect.height)) };
+			return new Sprite { name = texture.name, bounds = new Bounds(Vector3.zero, new Vector3(rect.width, rect.height)) };
 		}
 	}
 
@@ -72,7 +71,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		public static Camera main
