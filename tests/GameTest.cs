@@ -55,6 +55,12 @@ namespace Tests
 		protected void ToLevel(int n = 1)
 		{
 			ToMenu();
+			EnterLevel(n);
+		}
+
+		/// <summary>From the menu through the story screen and the map into a level, objective closed.</summary>
+		protected void EnterLevel(int n = 1)
+		{
 			Do("click Play", "click Continue", "run 0.1", "tap Level" + n, "run 0.1", "click Start");
 			Assert.Equal("Level" + n, StandIn.SceneName);
 		}

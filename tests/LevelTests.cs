@@ -62,7 +62,7 @@ namespace Tests
 		{
 			ToMenu();
 			SaveWeapons(0, 2);
-			Do("click Play", "click Continue", "run 0.1", "tap Level1", "run 0.1", "click Start");
+			EnterLevel();
 			Assert.Equal(2, Control.m_weapon.GetWeaponId());
 			Assert.Equal(Strings.WeaponIcons[2], WeaponIcon());
 			Assert.Equal("3", Text("BulletCount"));
@@ -80,7 +80,7 @@ namespace Tests
 		{
 			ToMenu();
 			SaveWeapons(0, 3);
-			ToLevelFromMenu();
+			EnterLevel();
 			Assert.Equal(3, Control.m_weapon.GetWeaponId());
 			Control.m_weapon.WeaponBullets[3] = 1;
 			Do("click Fire");
@@ -89,11 +89,6 @@ namespace Tests
 			Do("click Fire");
 			Assert.Equal(-1, Control.m_weapon.GetWeaponId());
 			Assert.Equal(Strings.JumpFireIcon, WeaponIcon());
-		}
-
-		void ToLevelFromMenu()
-		{
-			Do("click Play", "click Continue", "run 0.1", "tap Level1", "run 0.1", "click Start");
 		}
 
 		[Fact]
@@ -159,7 +154,7 @@ namespace Tests
 		{
 			ToMenu();
 			SaveWeapons(0, 4);
-			ToLevelFromMenu();
+			EnterLevel();
 			Do("click Weapon");
 			Assert.Equal(0, Time.timeScale);
 			Assert.Equal(Strings.WeaponNames, Get("WeaponMenuList").transform.Cast<Transform>().Select(e => e.Find("Header").GetComponent<Text>().text));
@@ -416,7 +411,8 @@ namespace Tests
 		{
 			ToMenu();
 			BinaryStorage._storage.completedLevel = 17;
-			Do("click Play", "click Continue", "run 0.1", "tap Level18", "run 0.1", "click Start", "contact Player ExitDoor", "click Next");
+			EnterLevel(18);
+			Do("contact Player ExitDoor", "click Next");
 			Assert.Equal("Level18", StandIn.SceneName);
 			Assert.Equal(Strings.STR_GAMECOMPLETE, Text("InfoText"));
 			Assert.Equal(18, BinaryStorage._storage.completedLevel);

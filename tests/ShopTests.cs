@@ -30,7 +30,8 @@ namespace Tests
 			foreach (int w in weapons)
 				BinaryStorage._storage.UnlockedWeapons[w] = true;
 			BinaryStorage._storage.SaveData();
-			Do("click Play", "click Continue", "run 0.1", "tap Level1", "run 0.1", "click Start", "click Shop");
+			EnterLevel();
+			Do("click Shop");
 		}
 
 		[Fact]
