@@ -120,20 +120,21 @@ namespace Host
 			return go;
 		}
 
-		static bool HasText(GameObject go, string text)
+		static bool HasText(GameObject go, string text, int depth = int.MaxValue)
 		{
 			Text label = go.GetComponent<Text>();
 			if (label != null && label.text == text)
 				return true;
 			foreach (Transform child in go.transform)
-				if (HasText(child.gameObject, text))
+				if (depth > 0 && HasText(child.gameObject, text, depth - 1))
 					return true;
 			return false;
 		}
 
 		/// <summary>
 		/// Clicks the first active button named NAME or showing the text NAME; "ENTRY/NAME" takes
-		/// the one inside the entry that shows the text ENTRY, e.g. "PISTOL/Select".
+		/// the one inside the entry that shows the text ENTRY itself or in a label of its own, not
+		/// in a list of entries, e.g. "PISTOL/Select".
 		/// </summary>
 		static void Click(string target)
 		{
@@ -146,7 +147,7 @@ namespace Host
 				if (button == null || !go.activeInHierarchy || (go.name != name && !HasText(go, name)))
 					continue;
 				Transform inside = go.transform;
-				while (entry != null && inside != null && !HasText(inside.gameObject, entry))
+				while (entry != null && inside != null && !HasText(inside.gameObject, entry, 1))
 					inside = inside.parent;
 				if (inside == null)
 					continue;

@@ -17,7 +17,7 @@ namespace Tests
 	/// </summary>
 	public abstract class GameTest : IDisposable
 	{
-		protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "stp-test-" + Guid.NewGuid().ToString("N"));
+		protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		protected Session Session;
 
 		protected GameTest()

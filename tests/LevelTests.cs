@@ -153,13 +153,13 @@ namespace Tests
 		public void WeaponMenuFreezesTimeListsFiveWeaponsAndSelectEquips()
 		{
 			ToMenu();
-			SaveWeapons(0, 4);
+			SaveWeapons(0, 1, 4);
 			EnterLevel();
 			Do("click Weapon");
 			Assert.Equal(0, Time.timeScale);
 			Assert.Equal(Strings.WeaponNames, Get("WeaponMenuList").transform.Cast<Transform>().Select(e => e.Find("Header").GetComponent<Text>().text));
-			Do("click BOW/Select");
-			Assert.Equal(0, Control.m_weapon.GetWeaponId());
+			Do("click PISTOL/Select");
+			Assert.Equal(1, Control.m_weapon.GetWeaponId());
 			Assert.Equal(1, Time.timeScale);
 			Do("click Weapon", "key Escape");
 			Assert.False(Active("WeaponUI"));
