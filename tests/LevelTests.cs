@@ -76,16 +76,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AutoSwapTakesTheHighestUnlockedWeaponWithBulletsThenNone()
+		public void ASavedChoiceIsKeptAndAutoSwapTakesTheHighestUnlockedWeaponWithBulletsThenNone()
 		{
 			ToMenu();
 			SaveWeapons(0, 3);
+			BinaryStorage._storage.CurrentWeapon = 0;
+			BinaryStorage._storage.SaveData();
 			EnterLevel();
-			Assert.Equal(3, Control.m_weapon.GetWeaponId());
-			Control.m_weapon.WeaponBullets[3] = 1;
-			Do("click Fire");
 			Assert.Equal(0, Control.m_weapon.GetWeaponId());
 			Control.m_weapon.WeaponBullets[0] = 1;
+			Do("click Fire");
+			Assert.Equal(3, Control.m_weapon.GetWeaponId());
+			Control.m_weapon.WeaponBullets[3] = 1;
 			Do("click Fire");
 			Assert.Equal(-1, Control.m_weapon.GetWeaponId());
 			Assert.Equal(Strings.JumpFireIcon, WeaponIcon());
@@ -131,6 +133,9 @@ namespace Tests
 			Assert.InRange(Get("Player").transform.position.x, x + 1.3f, x + 1.5f);
 			Do("contact MovingTile TileStopRight", "run 1");
 			Assert.Equal(x - 5.1, Get("MovingTile").transform.position.x, 3);
+			Get("MovingTile").GetComponent<TileMovement>().isHMove = false;
+			Do("run 0.1");
+			Assert.Equal(0, Body("Player").gravityScale);
 		}
 
 		[Fact]
@@ -304,7 +309,7 @@ namespace Tests
 		public void KnightApproachesAttacksAndDiesToBulletsWithItsScore()
 		{
 			ToLevel();
-			Do("put Player 85 0", "run 0.3");
+			Do("contact Knight Platform", "put Player 85 0", "run 0.3");
 			Assert.True(Body("Knight").velocity.x < 0);
 			Do("contact Player Knight", "run 1.1");
 			Assert.Equal(90, Control.GetHealth());
@@ -321,7 +326,9 @@ namespace Tests
 		public void DragonLosesHealthToFastHitsAndDiesWithItsScore()
 		{
 			ToLevel();
-			Do("put Player 95 0", "contact Player Dragon", "part Player Dragon");
+			Do("contact Dragon Platform", "put Player 95 0", "run 0.3");
+			Assert.True(Body("Dragon").velocity.x < 0);
+			Do("contact Player Dragon", "part Player Dragon");
 			for (int hit = 0; hit < 3; hit++)
 			{
 				Assert.NotNull(Get("Dragon"));
@@ -375,7 +382,7 @@ namespace Tests
 		public void ReachingTheExitDoorCompletesTheLevel()
 		{
 			ToLevel();
-			Do("contact Player Coin", "contact Player ExitDoor");
+			Do("contact Player Coin", "contact Obstacle ExitDoor", "contact Player ExitDoor");
 			Assert.Equal("Level 1 completed", Text("LevelSuccessMenu/Panel/Header"));
 			Assert.Equal("Score : 5005", Text("LevelSuccessMenu/Panel/Score"));
 			Assert.Equal("High Score : 5005", Text("LevelSuccessMenu/Panel/Highscore"));

@@ -52,6 +52,7 @@ namespace Tests
 			facebook.GetAndUpdateScore(120);
 			Assert.Equal(-1, StoredScore());
 			facebook.LoginAndGetScores();
+			Assert.Equal(0, StoredScore());
 			Assert.Equal(FB.UserId, facebook.GetUserId());
 			Assert.Equal(FB.AppId, facebook.GetAppId());
 			facebook.GetAndUpdateScore(120);

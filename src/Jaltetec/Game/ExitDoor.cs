@@ -28,7 +28,7 @@ namespace Jaltetec.Game {
 		#region Handle Events
 		void OnTriggerEnter2D (Collider2D other) {
 			// Blocks repeated enter events until the next exit event clears the flag.
-			if (_triggered)
+			if (_triggered || other.tag != "Player")
 				return;
 			_triggered = true;
 			if (other.tag == "Player") {

@@ -74,7 +74,8 @@ namespace Jaltetec.Game
             }
 
             // Runs after loading so a saved weapon with no ammo or a locked slot gets replaced.
-            WeaponAutoSwap();
+            if (SelectedWeapon == -1 || !WeaponsUnlocked[SelectedWeapon] || WeaponBullets[SelectedWeapon] <= 0)
+                WeaponAutoSwap();
         }
 
         private void WeaponAutoSwap()

@@ -97,7 +97,7 @@ namespace Sh.Generic{
         {
             Health -= factor;
             SingleSound._sound.PlaySound(15);
-            if (Health <= 0)
+            if (Health <= 0 && Health + factor > 0)
             {
                 GameControl.m_control.AddScore(400);
                 Destroy(gameObject);    
@@ -125,10 +125,10 @@ namespace Sh.Generic{
 
         void OnTriggerStay2D(Collider2D other)
         {
-            // Any collider staying in the trigger stops movement, not only the player.
-            isColliding = true;
+            // Only the player staying in the trigger stops movement.
             if (other.CompareTag("Player"))
             {
+                isColliding = true;
                 // Bites repeat every biteDelay seconds while the player stays inside. StartTime
                 // was set on entry, so the first bite waits a full delay.
                 if (Time.time - StartTime >= biteDelay)

@@ -146,8 +146,8 @@ public class FBSocial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// After the login callback, a pending share (IsFeed) is posted and the flag cleared; the
-	/// result is not checked first.
+	/// After the login callback, a pending share (IsFeed) is posted, pending scores (UpdateLb) are
+	/// fetched and the flags cleared; the result is not checked first.
 	/// </summary>
 	public void Login() {
 		FB.Login("email", (FBResult result) =>
@@ -155,7 +155,11 @@ public class FBSocial : MonoBehaviour {
 			if(IsFeed) {
 				ShareOnFb (IsAppFeed);		
 			}
+			if(UpdateLb) {
+				GetScore ();
+			}
 			IsFeed = false;
+			UpdateLb = false;
         });
 	}
 	

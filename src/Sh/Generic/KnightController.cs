@@ -93,7 +93,7 @@ namespace Sh.Generic
         void DecreaseHealth(float factor)
         {
             Health -= factor;
-            if (Health <= 0)
+            if (Health <= 0 && Health + factor > 0)
             {
                 GameControl.m_control.AddScore(200);
                 SingleSound._sound.PlaySound(15);
@@ -118,9 +118,9 @@ namespace Sh.Generic
 
         void OnTriggerStay2D(Collider2D other)
         {
-            isColliding = true;
             if (other.CompareTag("Player"))
             {
+                isColliding = true;
                 if (Time.time - StartTime >= attackDelay)
                 {
                     attack = true;

@@ -320,7 +320,7 @@ namespace Sh.Generic
 				mRigidbody2D.gravityScale = 0f;
 				mRigidbody2D.velocity = new Vector2(mRigidbody2D.velocity.x, maxSpeed * vMove);
 			}
-			else
+			else if (!isOnDynamicTile || isHmove)
 			{
 				mRigidbody2D.gravityScale = gravityStore;
 			}
