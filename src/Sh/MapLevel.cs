@@ -116,7 +116,7 @@ namespace Sh
 
                 // The avatar goes to the level whose index equals CompletedLevel; the level
                 // labelled 18 also takes it when CompletedLevel is 18, one past its index 17.
-                if (LevelToLoad + 1 == 18)
+                if (LevelToLoad + 1 == Game.GameConstants.TOTAL_LEVELS)
                 {
                     if (CompletedLevel - 1 == LevelToLoad || CompletedLevel == LevelToLoad)
                     {

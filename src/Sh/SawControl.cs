@@ -42,7 +42,7 @@ namespace Sh
             {
                 if (canMove)
                 {
-                    deltaMovement = Time.deltaTime * 10f / 2f;
+                    deltaMovement = Time.deltaTime * Game.GameConstants.TileMoveDistance / Game.GameConstants.TileMoveDuration;
                     currentPos.y += movingUp * deltaMovement;
                     transform.position = currentPos;
                 }

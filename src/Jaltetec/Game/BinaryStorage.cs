@@ -61,8 +61,8 @@ namespace Jaltetec.Game {
 			musicEnabled = true;
 			completedLevel = 0;
 			
-			Stars = new short[18];
-			for(int i=0; i<18; i++) {
+			Stars = new short[GameConstants.TOTAL_LEVELS];
+			for(int i=0; i<GameConstants.TOTAL_LEVELS; i++) {
 				Stars[i] = 0;
 			}
 		}
@@ -78,7 +78,7 @@ namespace Jaltetec.Game {
 					soundEnabled = reader.ReadBoolean();
 					musicEnabled = reader.ReadBoolean();
 					completedLevel = reader.ReadInt32();
-					for(int i=0; i<18; i++) {
+					for(int i=0; i<GameConstants.TOTAL_LEVELS; i++) {
 						Stars[i] = reader.ReadInt16();
 					}
 				}
@@ -91,7 +91,7 @@ namespace Jaltetec.Game {
 				writer.Write(soundEnabled);
 				writer.Write(musicEnabled);
 				writer.Write(completedLevel);
-				for(int i=0; i<18; i++) {
+				for(int i=0; i<GameConstants.TOTAL_LEVELS; i++) {
 					writer.Write(Stars[i]);
 				}
 			}
@@ -105,11 +105,11 @@ namespace Jaltetec.Game {
 			CoinsCount = 0;
 			LifesCount = 2;
 			CurrentAImode = 0;
-			UnlockedLevel = new short[3];
-			Scores = new long[18];
-			CurrentWeapon = -1;
-			Bullets = new long[5];
-			UnlockedWeapons = new bool[5];
+			UnlockedLevel = new short[GameConstants.AI_MODES];
+			Scores = new long[GameConstants.TOTAL_LEVELS];
+			CurrentWeapon = GameConstants.WEAPON_NONE;
+			Bullets = new long[GameConstants.WEAPON_COUNT];
+			UnlockedWeapons = new bool[GameConstants.WEAPON_COUNT];
 			
 			ShiledHealth = 0;
 			
@@ -121,13 +121,13 @@ namespace Jaltetec.Game {
 		/// </summary>
 		public void ResetStorage() {			
 			CurrentAImode = 0;
-			for(int i=0; i<3; i++) {
+			for(int i=0; i<GameConstants.AI_MODES; i++) {
 				UnlockedLevel[i] = 0;
 			}
-			for(int i=0; i<18; i++) {
+			for(int i=0; i<GameConstants.TOTAL_LEVELS; i++) {
 				Scores[i] = 0;
 			}
-			for(int i=0; i<5; i++) {
+			for(int i=0; i<GameConstants.WEAPON_COUNT; i++) {
 				Bullets[i] = 10;
 				UnlockedWeapons[i] = false;
 			}
@@ -142,14 +142,14 @@ namespace Jaltetec.Game {
 				writer.Write(CoinsCount);
 				writer.Write(LifesCount);
 				writer.Write(CurrentAImode);
-				for(int i=0; i<3; i++) {
+				for(int i=0; i<GameConstants.AI_MODES; i++) {
 					writer.Write(UnlockedLevel[i]);
 				}
-				for(int i=0; i<18; i++) {
+				for(int i=0; i<GameConstants.TOTAL_LEVELS; i++) {
 					writer.Write(Scores[i]);
 				}
 				writer.Write(CurrentWeapon);
-				for(int i=0; i<5; i++) {
+				for(int i=0; i<GameConstants.WEAPON_COUNT; i++) {
 					writer.Write(Bullets[i]);
 					writer.Write(UnlockedWeapons[i]);
 				}
@@ -168,14 +168,14 @@ namespace Jaltetec.Game {
 					CoinsCount = reader.ReadInt64();
 					LifesCount = reader.ReadInt64();
 					CurrentAImode = reader.ReadInt16();
-					for(int i=0; i<3; i++) {
+					for(int i=0; i<GameConstants.AI_MODES; i++) {
 						UnlockedLevel[i] = reader.ReadInt16();
 					}
-					for(int i=0; i<18; i++) {
+					for(int i=0; i<GameConstants.TOTAL_LEVELS; i++) {
 						Scores[i] = reader.ReadInt64();
 					}
 					CurrentWeapon = reader.ReadInt16();
-					for(int i=0; i<5; i++) {
+					for(int i=0; i<GameConstants.WEAPON_COUNT; i++) {
 						Bullets[i] = reader.ReadInt64();
 						UnlockedWeapons[i] = reader.ReadBoolean();
 					}

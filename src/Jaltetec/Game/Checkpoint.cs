@@ -16,7 +16,7 @@ namespace Jaltetec.Game {
 				// CheckpointReached runs on every entry, but the sound and save popup play only on
 				// the first.
 				if (!isReached) {
-					SingleSound._sound.PlaySound (21);
+					SingleSound._sound.PlaySound (SingleSound.SOUND_CHECKPOINT);
 					GameControl.m_control.m_gameUi.ShowPopupMessage (Strings.STR_SAVE);
 				}
 				isReached = true;

@@ -127,7 +127,7 @@ namespace Jaltetec.Game {
 			// never reaches health. For example, shield 20 hit for 35 drops to 0 and health stays
 			// unchanged.
 			if (shieldEnabled) {
-				PlaySound (10);
+				PlaySound (SingleSound.SOUND_PLAYER_HURT);
 				shieldHealth -= (int) weight;
 				m_gameUi.SetShieldUI ((float) shieldHealth / (float) initialShield * 100);
 				if (shieldHealth <= 0) {
@@ -144,10 +144,10 @@ namespace Jaltetec.Game {
 				}
 				m_gameUi.SetHealthUI (m_PlayerHealth);
 				if (m_PlayerHealth <= 0) {
-					PlaySound (11);
+					PlaySound (SingleSound.SOUND_PLAYER_DEATH);
 					ShowResurrect ();
 				}
-				else PlaySound (10);
+				else PlaySound (SingleSound.SOUND_PLAYER_HURT);
 			}
 		}
 		void PlaySound (int id) {
@@ -177,7 +177,7 @@ namespace Jaltetec.Game {
 			userLives += value;
 		}
 		void InitCheckpoints () {
-			checkpoints = new bool[(int)GameConstants.CP_COUNT];
+			checkpoints = new bool[GameConstants.CP_COUNT];
 			ResetCheckpoints ();
 		}
 		public void CheckpointReached (int id) {
@@ -276,7 +276,7 @@ namespace Jaltetec.Game {
 			Time.timeScale = 0f;
 			IsSuccess    = success;
 			if (IsSuccess) {
-				PlaySound (13);
+				PlaySound (SingleSound.SOUND_LEVEL_SUCCESS);
 				// The completion bonus is added before stars are counted. For example, a score of
 				// 7000 on a level with factor 4000 becomes 12000, giving 3 stars.
 				AddScore (GameConstants.SCORE_GAMEOVER);
@@ -289,7 +289,7 @@ namespace Jaltetec.Game {
 					BinaryStorage._storage.Scores [m_level.LevelNumber] = currentScore;
 				m_level.CompleteCurrentLevel ();
 			}
-			else PlaySound (12);
+			else PlaySound (SingleSound.SOUND_LEVEL_FAILED);
 			m_gameUi.InitGameover (IsSuccess);
 			SaveData ();
 			AdmobAds._ads.ShowInterstitial ();
@@ -314,7 +314,7 @@ namespace Jaltetec.Game {
 				Scene.LoadScene ("Loading");
 			}
 			else {
-				PlaySound (14);
+				PlaySound (SingleSound.SOUND_GAME_COMPLETE);
 				m_gameUi.ShowGameCompletion ();
 			}
 		}

@@ -89,7 +89,7 @@ namespace Jaltetec.Game
             Transform BulletCount = WeaponPanel.Find("BulletCount");
             BulletCount.gameObject.SetActive(true);
             // A weapon id of -1 hides the bullet counter; any other id shows it.
-            if (weaponID == -1)
+            if (weaponID == GameConstants.WEAPON_NONE)
                 BulletCount.gameObject.SetActive(false);
         }
 

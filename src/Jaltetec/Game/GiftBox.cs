@@ -52,13 +52,13 @@ namespace Jaltetec.Game
                 if (charRigidbody.velocity.magnitude > 10)
                 {
                     if (SingleSound._sound != null)
-                        SingleSound._sound.PlaySound(3);
+                        SingleSound._sound.PlaySound(SingleSound.SOUND_BREAK_GIFT);
 
                     // Deactivating stops further triggers. Invoke still runs on the inactive
                     // object, so the later cleanup happens.
                     gameObject.SetActive(false);
                     CreateExplosion();
-                    GameControl.m_control.AddScore(50);
+                    GameControl.m_control.AddScore(GameConstants.SCORE_GIFTBOX);
                     Invoke("DestroyExplosion", destroyDelay);
                 }
             }

@@ -19,9 +19,9 @@ namespace Jaltetec.Game
             {
                 if (SingleSound._sound != null)
                 {
-                    SingleSound._sound.PlaySound(2);
+                    SingleSound._sound.PlaySound(SingleSound.SOUND_COLLECT_GIFT);
                 }
-                GameControl.m_control.AddScore(25);
+                GameControl.m_control.AddScore(GameConstants.SCORE_GIFTITEM);
                 switch (gameObject.tag)
                 {
                     case "Health":

@@ -67,7 +67,7 @@ namespace Jaltetec.Game{
 
 			if(canMove){
 				// The speed is 5 units per second, independent of frame rate.
-				deltaMovement = Time.deltaTime * 10 / 2;
+				deltaMovement = Time.deltaTime * GameConstants.TileMoveDistance / GameConstants.TileMoveDuration;
 				if(isHMove){
 					currentPos.x+=movingRight*deltaMovement;
 				}else{

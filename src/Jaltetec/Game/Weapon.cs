@@ -30,7 +30,7 @@ namespace Jaltetec.Game
         {
             // With no weapon selected the icon getters would index at -1, so the UI refresh is
             // skipped.
-            if (SelectedWeapon != -1)
+            if (SelectedWeapon != GameConstants.WEAPON_NONE)
             {
                 GameControl.m_control.UpdateWeaponUI();
             }
@@ -55,7 +55,7 @@ namespace Jaltetec.Game
         {
             BinaryStorage._storage.CurrentWeapon = SelectedWeapon;
             // Five slots are copied; the storage arrays must hold at least five entries each.
-            for (int wc=0; wc < 5; wc++)
+            for (int wc=0; wc < GameConstants.WEAPON_COUNT; wc++)
             {
                 BinaryStorage._storage.Bullets[wc] = WeaponBullets[wc];
                 BinaryStorage._storage.UnlockedWeapons[wc] = WeaponsUnlocked[wc];
@@ -67,14 +67,14 @@ namespace Jaltetec.Game
             InitIcons();
             SelectedWeapon = BinaryStorage._storage.CurrentWeapon;
 
-            for (int wc = 0; wc < 5; wc++)
+            for (int wc = 0; wc < GameConstants.WEAPON_COUNT; wc++)
             {
                 WeaponBullets[wc] = BinaryStorage._storage.Bullets[wc];
                 WeaponsUnlocked[wc] = BinaryStorage._storage.UnlockedWeapons[wc];
             }
 
             // Runs after loading so a saved weapon with no ammo or a locked slot gets replaced.
-            if (SelectedWeapon == -1 || !WeaponsUnlocked[SelectedWeapon] || WeaponBullets[SelectedWeapon] <= 0)
+            if (SelectedWeapon == GameConstants.WEAPON_NONE || !WeaponsUnlocked[SelectedWeapon] || WeaponBullets[SelectedWeapon] <= 0)
                 WeaponAutoSwap();
         }
 
@@ -117,7 +117,7 @@ namespace Jaltetec.Game
 
         public long GetWeaponBullets()
         {
-            if (SelectedWeapon == -1)
+            if (SelectedWeapon == GameConstants.WEAPON_NONE)
             {
                 return 0;
             }
@@ -165,7 +165,7 @@ namespace Jaltetec.Game
 
         public void ShowWeaponSelection()
         {
-            SetHeader(1);
+            SetHeader(GameConstants.SHOP_WEAPONS);
             PopulateWeapons();
             WeaponUI.SetActive(true);
         }
@@ -192,7 +192,7 @@ namespace Jaltetec.Game
                 Object.Destroy(child.gameObject);
             }
 
-            for (short wp = 0; wp < 5; wp++)
+            for (short wp = 0; wp < GameConstants.WEAPON_COUNT; wp++)
             {
                 var canPlay = WeaponsUnlocked[wp];
                 GameObject go = Instantiate(canPlay ? WeaponUnlockedEntry : WeaponLockedEntry);
@@ -240,7 +240,7 @@ namespace Jaltetec.Game
 
         public void SetWeaponNone()
         {
-            SelectedWeapon = -1;
+            SelectedWeapon = GameConstants.WEAPON_NONE;
             SaveWeaponData();
             // The none icon is reloaded each time and handed to the game UI directly, since the
             // icon getters can't index -1.

@@ -22,7 +22,7 @@ namespace Sh.Generic
 
                 if (SingleSound._sound != null)
                 {
-                    SingleSound._sound.PlaySound(20);
+                    SingleSound._sound.PlaySound(SingleSound.SOUND_EXPLOSION);
                 }
 
                 GameControl.m_control.DecreaseHealth(healthDamage);

@@ -50,11 +50,11 @@ namespace Sh.Generic
             {
                 // The angle is swapped for speeds of 19 or more, so fast and slow prefabs face
                 // opposite ways for the same direction.
-                eRot.z = BulletSpeed < 19 ? 90 : 270;
+                eRot.z = BulletSpeed < GameConstants.PISTOL_BULLET_SPEED ? 90 : 270;
             }
             else
             {
-                eRot.z = BulletSpeed < 19 ? 270 : 90;
+                eRot.z = BulletSpeed < GameConstants.PISTOL_BULLET_SPEED ? 270 : 90;
             }
             transform.rotation = Quaternion.Euler(eRot);
             mRigidboady2D.velocity = new Vector2(mRigidboady2D.velocity.x, direction * BulletSpeed);
@@ -83,7 +83,7 @@ namespace Sh.Generic
             if (other.CompareTag("Enemy") && isPlayerBullet)
             {
                 //Update player score;
-                GameControl.m_control.AddScore(1000);
+                GameControl.m_control.AddScore(GameConstants.SCORE_ENEMY);
                 // The target must have a DecreaseHealth method taking a float, or SendMessage logs
                 // an error.
                 other.gameObject.SendMessage("DecreaseHealth", HealthDamage);

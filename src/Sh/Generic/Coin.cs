@@ -42,11 +42,11 @@ public class Coin : MonoBehaviour {
 		if (collider.tag == "Player")
 		{
 			if( SingleSound._sound != null )
-				SingleSound._sound.PlaySound(1);
+				SingleSound._sound.PlaySound(SingleSound.SOUND_COLLECT_COIN);
 			
 			// Each pickup gives one coin and five points.
 			GameControl.m_control.AddCoins(1, false);
-			GameControl.m_control.AddScore(5);
+			GameControl.m_control.AddScore(GameConstants.SCORE_COINS);
 			Destroy(gameObject);
 		}
 	}

@@ -96,10 +96,10 @@ namespace Sh.Generic{
         void DecreaseHealth(float factor)
         {
             Health -= factor;
-            SingleSound._sound.PlaySound(15);
+            SingleSound._sound.PlaySound(SingleSound.SOUND_KNIGHT_DEATH);
             if (Health <= 0 && Health + factor > 0)
             {
-                GameControl.m_control.AddScore(400);
+                GameControl.m_control.AddScore(GameConstants.SCORE_DRAGON);
                 Destroy(gameObject);    
             }
         }

@@ -76,7 +76,7 @@ namespace Sh.Generic
                 {
                     if (colliders[i].gameObject.tag == Jaltetec.Game.Scene.TAG_OBSTACLE || colliders[i].gameObject.tag == "Explosable" || colliders[i].gameObject.tag == "Enemy" || colliders[i].gameObject.tag == "Bullet")
                     {
-                        GameControl.m_control.AddScore(1000);
+                        GameControl.m_control.AddScore(GameConstants.SCORE_GRENADE);
                         Destroy(colliders[i].gameObject);
                     }
                 }

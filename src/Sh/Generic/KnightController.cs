@@ -95,8 +95,8 @@ namespace Sh.Generic
             Health -= factor;
             if (Health <= 0 && Health + factor > 0)
             {
-                GameControl.m_control.AddScore(200);
-                SingleSound._sound.PlaySound(15);
+                GameControl.m_control.AddScore(GameConstants.SCORE_KNIGHT);
+                SingleSound._sound.PlaySound(SingleSound.SOUND_KNIGHT_DEATH);
                 Destroy(gameObject);
             }
         }

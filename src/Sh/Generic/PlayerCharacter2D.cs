@@ -219,15 +219,15 @@ namespace Sh.Generic
             {
                 // Sounds for shots are weapon index + 5; -1 (jump) maps to 4; unknown types fall
                 // back to 5.
-                int sound_index = 5;
+                int sound_index = SingleSound.SOUND_SHOOT1;
                 switch (type)
                 {
-                    case -1: sound_index = 4; break;
-                    case 0: sound_index = 5; break;
-                    case 1: sound_index = 6; break;
-                    case 2: sound_index = 7; break;
-                    case 3: sound_index = 8; break;
-                    case 4: sound_index = 9; break;
+                    case GameConstants.WEAPON_NONE: sound_index = SingleSound.SOUND_JUMP; break;
+                    case GameConstants.WEAPON_BOW: sound_index = SingleSound.SOUND_SHOOT1; break;
+                    case GameConstants.WEAPON_PISTOL: sound_index = SingleSound.SOUND_SHOOT2; break;
+                    case GameConstants.WEAPON_MACHINE: sound_index = SingleSound.SOUND_SHOOT3; break;
+                    case GameConstants.WEAPON_TELESCOPIC: sound_index = SingleSound.SOUND_SHOOT4; break;
+                    case GameConstants.WEAPON_LAUNCHER: sound_index = SingleSound.SOUND_SHOOT5; break;
                 }
                 SingleSound._sound.PlaySound(sound_index);
             }
@@ -276,7 +276,7 @@ namespace Sh.Generic
 						mRigidbody2D.gravityScale = 0f;
 						// Vertical tiles lift the player by 5 units per second with gravity off;
 						// tileFace is always 1 here.
-						newPos.y += (tileFace * ((Time.deltaTime * 10) / 2));
+						newPos.y += (tileFace * ((Time.deltaTime * GameConstants.TileMoveDistance) / GameConstants.TileMoveDuration));
 					}
 
 					transform.position = newPos;
@@ -350,7 +350,7 @@ namespace Sh.Generic
                 // grounded state updates.
                 if (m_Grounded && jump && mAnim.GetBool("Ground"))
                 {
-                    Playsound(-1);
+                    Playsound(GameConstants.WEAPON_NONE);
                     m_Grounded = false;
                     mAnim.SetBool("Ground", false);
                     mRigidbody2D.AddForce(new Vector2(0, jumpForce));

@@ -95,7 +95,7 @@ public class PlayerUserControl : MonoBehaviour
 	public void Fire(){
 		var id = GameControl.m_control.m_weapon.GetWeaponId();
 		// A weapon id of -1 makes fire jump instead.
-		if( id == -1 )
+		if( id == GameConstants.WEAPON_NONE )
 			JumpPlayer();
 		else if( GameControl.m_control.HasBullets() )
 		{

@@ -188,7 +188,7 @@ namespace Sh.Generic
         */
         private void SetCoinsShop()
         {
-            currentShop = 0;
+            currentShop = ShopConstants.SHOP_COINS;
             UpdateShopItems();
         }
         /*
