@@ -392,7 +392,7 @@ namespace Tests
 			Assert.Equal(219, new FileInfo(Path.Combine(DataPath, "savetheprincess_gamedata_1.dat")).Length);
 			Assert.Contains("sound sounds/success", StandIn.Played);
 			Do("click Share");
-			Assert.Equal(Strings.GetReplacedString(Strings.STR_CHANLLENGE, "1", '%') + " " + Strings.STR_PLAYLINK, FB.Posts.Single());
+			Assert.Equal(Strings.GetReplacedString(Strings.STR_CHALLENGE, "1", '%') + " " + Strings.STR_PLAYLINK, FB.Posts.Single());
 			Do("click Next", "run 0.02");
 			Assert.Equal("Level2", StandIn.SceneName);
 		}

@@ -24,7 +24,7 @@ namespace Tests
 			s.CurrentWeapon = 3;
 			s.Bullets[4] = 77;
 			s.UnlockedWeapons[4] = true;
-			s.ShiledHealth = 250;
+			s.ShieldHealth = 250;
 			s.SaveData();
 			Assert.Equal(42, new FileInfo(Path.Combine(DataPath, "savetheprincess_settings_1.dat")).Length);
 			Assert.Equal(219, new FileInfo(Path.Combine(DataPath, "savetheprincess_gamedata_1.dat")).Length);
@@ -35,7 +35,7 @@ namespace Tests
 			s.LoadData();
 			Assert.Equal(new object[] { false, true, 7, (short)2 }, new object[] { s.soundEnabled, s.musicEnabled, s.completedLevel, s.Stars[17] });
 			Assert.Equal(new object[] { 123L, 4L, (short)1, (short)5, 999L, (short)3, 77L, true, 250 },
-				new object[] { s.CoinsCount, s.LifesCount, s.CurrentAImode, s.UnlockedLevel[2], s.Scores[17], s.CurrentWeapon, s.Bullets[4], s.UnlockedWeapons[4], s.ShiledHealth });
+				new object[] { s.CoinsCount, s.LifesCount, s.CurrentAImode, s.UnlockedLevel[2], s.Scores[17], s.CurrentWeapon, s.Bullets[4], s.UnlockedWeapons[4], s.ShieldHealth });
 		}
 
 		[Fact]
@@ -48,12 +48,12 @@ namespace Tests
 			Assert.Equal(new object[] { 0L, 2L, (short)-1, 10L, false }, new object[] { s.CoinsCount, s.LifesCount, s.CurrentWeapon, s.Bullets[0], s.UnlockedWeapons[0] });
 			s.CoinsCount = 9;
 			s.CurrentWeapon = 2;
-			s.ShiledHealth = 40;
+			s.ShieldHealth = 40;
 			s.Bullets[2] = 0;
 			s.UnlockedWeapons[2] = true;
 			s.Scores[0] = 500;
 			s.ResetStorage();
-			Assert.Equal(new object[] { 9L, 2L, (short)2, 40, 10L, false, 0L }, new object[] { s.CoinsCount, s.LifesCount, s.CurrentWeapon, s.ShiledHealth, s.Bullets[2], s.UnlockedWeapons[2], s.Scores[0] });
+			Assert.Equal(new object[] { 9L, 2L, (short)2, 40, 10L, false, 0L }, new object[] { s.CoinsCount, s.LifesCount, s.CurrentWeapon, s.ShieldHealth, s.Bullets[2], s.UnlockedWeapons[2], s.Scores[0] });
 		}
 	}
 }

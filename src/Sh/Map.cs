@@ -112,7 +112,7 @@ namespace Sh
                         // deltaPosition is in screen pixels, so MoveSpeed scales pixels to world
                         // units.
                         transform.Translate(touchDeltaPosition.x * MoveSpeed, touchDeltaPosition.y * MoveSpeed, 0);
-                        UpdateMapPoisition();
+                        UpdateMapPosition();
                     }
                     
                 }
@@ -135,10 +135,10 @@ namespace Sh
                 pos.y += y < 0 ? y * -2f : y * -1f;
 
                 transform.position = pos;
-                UpdateMapPoisition();
+                UpdateMapPosition();
             }
 
-            void UpdateMapPoisition()
+            void UpdateMapPosition()
             {
                 float camV = Camera.main.orthographicSize;
                 float camH = camV * Screen.width / Screen.height;

@@ -38,7 +38,7 @@ namespace Sh
             public const int SOUND_KNIGHT_ATTACK = 16;
 
             public const int SOUND_DRAGON_HURT = 17;
-            public const int SOUND_DRAGAON_DEATH = 18;
+            public const int SOUND_DRAGON_DEATH = 18;
             public const int SOUND_DRAGON_ATTACK = 19;
 
             public const int SOUND_EXPLOSION = 20;

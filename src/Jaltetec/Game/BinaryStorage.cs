@@ -36,7 +36,7 @@ namespace Jaltetec.Game {
 		[HideInInspector]
 		public bool[] UnlockedWeapons;
 		[HideInInspector]
-		public int ShiledHealth;
+		public int ShieldHealth;
 		
 		void Awake() {
 			if(_storage == null) {
@@ -111,7 +111,7 @@ namespace Jaltetec.Game {
 			Bullets = new long[GameConstants.WEAPON_COUNT];
 			UnlockedWeapons = new bool[GameConstants.WEAPON_COUNT];
 			
-			ShiledHealth = 0;
+			ShieldHealth = 0;
 			
 			ResetStorage();
 		}
@@ -154,7 +154,7 @@ namespace Jaltetec.Game {
 					writer.Write(UnlockedWeapons[i]);
 				}
 				
-				writer.Write(ShiledHealth);
+				writer.Write(ShieldHealth);
 			}
 		}
 		
@@ -179,7 +179,7 @@ namespace Jaltetec.Game {
 						Bullets[i] = reader.ReadInt64();
 						UnlockedWeapons[i] = reader.ReadBoolean();
 					}
-					ShiledHealth = reader.ReadInt32();
+					ShieldHealth = reader.ReadInt32();
 				}
 			}
 		}

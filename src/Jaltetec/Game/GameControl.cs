@@ -72,14 +72,14 @@ namespace Jaltetec.Game {
 			BinaryStorage._storage.LoadData ();
 			userCoins    = BinaryStorage._storage.CoinsCount;
 			userLives    = BinaryStorage._storage.LifesCount;
-			shieldHealth = BinaryStorage._storage.ShiledHealth;
+			shieldHealth = BinaryStorage._storage.ShieldHealth;
 			m_level.StarsEarned = BinaryStorage._storage.Stars [m_level.LevelNumber];
 			m_weapon.InitWeaponData ();
 		}
 		public void SaveData () {
 			BinaryStorage._storage.CoinsCount   = userCoins;
 			BinaryStorage._storage.LifesCount   = userLives;
-			BinaryStorage._storage.ShiledHealth = shieldHealth;
+			BinaryStorage._storage.ShieldHealth = shieldHealth;
 			m_weapon.SaveWeaponData ();
 			BinaryStorage._storage.SaveData ();
 			// The data is reloaded right after it is written, before the menu data is saved.

@@ -11,7 +11,7 @@ namespace Jaltetec.Game
     {
         public Sh.Generic.SHShop _shShop;
 
-        // Mafor menus
+        // Major menus
         public GameObject MainUI;
         public GameObject ObjectiveUI;
         public GameObject PauseMenu;

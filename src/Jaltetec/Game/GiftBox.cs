@@ -77,9 +77,9 @@ namespace Jaltetec.Game
 
         void CreateExplosion()
         {
-            Vector3 temp = gameObject.transform.position;
-            temp.y += ExplosionYOffset;
-            expl_current = (GameObject)Instantiate(explosion, temp, gameObject.transform.rotation);
+            Vector3 pos = gameObject.transform.position;
+            pos.y += ExplosionYOffset;
+            expl_current = (GameObject)Instantiate(explosion, pos, gameObject.transform.rotation);
             expl_current.SetActive(true);
             ThrowGift();
             gameObject.SetActive(false);

@@ -13,7 +13,7 @@ namespace Jaltetec.Game{
 
 		public static string STR_TRYGAME="Try Save The Princess";
 
-		public static string STR_CHANLLENGE="Level % completed, It is really awesome";
+		public static string STR_CHALLENGE="Level % completed, It is really awesome";
 
 		public static string STR_SCORE="Score : %";
 

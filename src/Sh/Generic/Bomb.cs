@@ -34,11 +34,10 @@ namespace Sh.Generic
 
         void CreateExplosion()
         {
-            // Despite the name this is a position, raised by ExplosionYOffset.
-            Vector3 eRot = gameObject.transform.position;
-            eRot.y += ExplosionYOffset;
+            Vector3 pos = gameObject.transform.position;
+            pos.y += ExplosionYOffset;
 
-            expl_current = (GameObject)Instantiate(this.explosion, eRot, gameObject.transform.rotation);
+            expl_current = (GameObject)Instantiate(this.explosion, pos, gameObject.transform.rotation);
             expl_current.SetActive(true);
         }
 

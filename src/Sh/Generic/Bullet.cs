@@ -15,14 +15,14 @@ namespace Sh.Generic
         [SerializeField]
         private float HealthDamage;
 
-        private Rigidbody2D mRigidboady2D;
+        private Rigidbody2D mRigidbody2D;
 
         private bool _triggered;
         private bool isPlayerBullet = true;
 
         void Awake()
         {
-            mRigidboady2D = GetComponent<Rigidbody2D>();
+            mRigidbody2D = GetComponent<Rigidbody2D>();
         }
 
         void SetEnemyBullet()
@@ -40,7 +40,7 @@ namespace Sh.Generic
 		        transform.localScale = theScale;
             }
 
-            mRigidboady2D.velocity = new Vector2(direction * BulletSpeed, mRigidboady2D.velocity.y);
+            mRigidbody2D.velocity = new Vector2(direction * BulletSpeed, mRigidbody2D.velocity.y);
         }
 
         void MoveVertical(float direction)
@@ -57,7 +57,7 @@ namespace Sh.Generic
                 eRot.z = BulletSpeed < GameConstants.PISTOL_BULLET_SPEED ? 270 : 90;
             }
             transform.rotation = Quaternion.Euler(eRot);
-            mRigidboady2D.velocity = new Vector2(mRigidboady2D.velocity.x, direction * BulletSpeed);
+            mRigidbody2D.velocity = new Vector2(mRigidbody2D.velocity.x, direction * BulletSpeed);
         }
 
         void OnTriggerEnter2D(Collider2D other)

@@ -23,7 +23,7 @@ namespace Sh.Generic
         [SerializeField]
         private bool shootVertically;
         private GameObject m_player;
-        private PlayerCharacter2D m_charater;
+        private PlayerCharacter2D m_character;
         private Transform BulletShootPoint;
         private Animator m_Anim;
         private float fireAnimDuration;
@@ -48,9 +48,9 @@ namespace Sh.Generic
             m_player = GameObject.FindGameObjectWithTag("Player");
             if (m_player != null)
             {
-                m_charater = m_player.GetComponent<PlayerCharacter2D>();
+                m_character = m_player.GetComponent<PlayerCharacter2D>();
             }
-            if (m_charater == null)
+            if (m_character == null)
             {
                 Debug.Log("Player couldn't found");
             }
@@ -171,7 +171,7 @@ namespace Sh.Generic
         /// </summary>
         void UpdateFace()
         {
-            if (m_charater.IsFacingRight() && CanFire())
+            if (m_character.IsFacingRight() && CanFire())
             {
                 if (m_player.transform.position.x < transform.position.x && FacingRight)
                     Flip();
@@ -179,7 +179,7 @@ namespace Sh.Generic
                 else if (m_player.transform.position.x > transform.position.x && !FacingRight)
                     Flip();
             }
-            else if (!m_charater.IsFacingRight() && CanFire())
+            else if (!m_character.IsFacingRight() && CanFire())
             {
                 if (m_player.transform.position.x < transform.position.x && FacingRight)
                     Flip();

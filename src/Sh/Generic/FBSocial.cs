@@ -357,7 +357,7 @@ public class FBSocial : MonoBehaviour {
 		FB.Feed(
 			string.Empty,
 			Jaltetec.Game.Strings.STR_PLAYLINK,
-			(app ? Jaltetec.Game.Strings.STR_TRYGAME : Jaltetec.Game.Strings.GetReplacedString(Jaltetec.Game.Strings.STR_CHANLLENGE,Jaltetec.Game.BinaryStorage._storage.completedLevel.ToString(),'%')),
+			(app ? Jaltetec.Game.Strings.STR_TRYGAME : Jaltetec.Game.Strings.GetReplacedString(Jaltetec.Game.Strings.STR_CHALLENGE,Jaltetec.Game.BinaryStorage._storage.completedLevel.ToString(),'%')),
 			title,
 			string.Empty,
 			Jaltetec.Game.Strings.STR_ICONLINK,

@@ -13,11 +13,11 @@ namespace Sh.Generic
         public float k_GroundedRadius = 3;
         public LayerMask m_WhatIsGround;
         private Transform m_GroundCheck;
-        private Rigidbody2D mRigidboady2D;
+        private Rigidbody2D mRigidbody2D;
 
         void Awake()
         {
-            mRigidboady2D = GetComponent<Rigidbody2D>();   
+            mRigidbody2D = GetComponent<Rigidbody2D>();   
         }
 
         void Start()
@@ -36,8 +36,8 @@ namespace Sh.Generic
                 theScale.x *= -1;
                 transform.localScale = theScale;
             }
-            mRigidboady2D.velocity = new Vector2(direction * GrenadeSpeed, mRigidboady2D.velocity.y);
-            mRigidboady2D.AddRelativeForce(new Vector2(3, 3), ForceMode2D.Force);
+            mRigidbody2D.velocity = new Vector2(direction * GrenadeSpeed, mRigidbody2D.velocity.y);
+            mRigidbody2D.AddRelativeForce(new Vector2(3, 3), ForceMode2D.Force);
         }
 
         /// <summary>
@@ -56,9 +56,9 @@ namespace Sh.Generic
 
         void CreateExplosion()
         {
-            Vector3 temp = gameObject.transform.position;
-            temp.y += ExplosionYOffset;
-            expl_current = (GameObject)Instantiate(explosion, temp, gameObject.transform.rotation);
+            Vector3 pos = gameObject.transform.position;
+            pos.y += ExplosionYOffset;
+            expl_current = (GameObject)Instantiate(explosion, pos, gameObject.transform.rotation);
             expl_current.SetActive(true);
             DestroyObjectsInSpan();
         }

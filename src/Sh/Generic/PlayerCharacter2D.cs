@@ -210,10 +210,10 @@ namespace Sh.Generic
             // Bullets read the direction through SendMessage("Move"); a negative value flips their
             // sprite.
             bullet.SendMessage("Move", FacingRight ? 1.0f : -1.0f);
-            Playsound(type);
+            PlaySound(type);
         }
 
-        public void Playsound(int type)
+        public void PlaySound(int type)
         {
             if (SingleSound._sound != null)
             {
@@ -350,7 +350,7 @@ namespace Sh.Generic
                 // grounded state updates.
                 if (m_Grounded && jump && mAnim.GetBool("Ground"))
                 {
-                    Playsound(GameConstants.WEAPON_NONE);
+                    PlaySound(GameConstants.WEAPON_NONE);
                     m_Grounded = false;
                     mAnim.SetBool("Ground", false);
                     mRigidbody2D.AddForce(new Vector2(0, jumpForce));

@@ -325,8 +325,8 @@ namespace Sh.Generic
                 bool isunlocked = GameControl.m_control.m_weapon.WeaponsUnlocked[i];
                 GameObject obj = Instantiate(isunlocked ? WeaponUnlockedEntry : WeaponLockedEntry) as GameObject;
                 obj.transform.SetParent(WeaponScrollview.transform, false);
-                Transform ename = obj.transform.Find("Header");
-                ename.GetComponent<Text>().text = Strings.WeaponNames[i];
+                Transform header = obj.transform.Find("Header");
+                header.GetComponent<Text>().text = Strings.WeaponNames[i];
                 Transform icon = obj.transform.Find("Icon");
                 icon.GetComponent<Image>().sprite = GameControl.m_control.m_weapon.WeaponIcons[i];
                 // Copied so each closure captures this iteration's index rather than the shared
@@ -336,8 +336,8 @@ namespace Sh.Generic
                 if (isunlocked)
                 {
                     Transform bullet_panel = panel.Find("Bullets");
-                    Transform ettext = bullet_panel.Find("BCount");
-                    ettext.GetComponent<Text>().text = GameControl.m_control.m_weapon.GetWeaponBullets(action).ToString();
+                    Transform bulletCount = bullet_panel.Find("BCount");
+                    bulletCount.GetComponent<Text>().text = GameControl.m_control.m_weapon.GetWeaponBullets(action).ToString();
                     bullet_panel.Find("Icon").GetComponent<Image>().sprite = GameControl.m_control.m_weapon.BulletIcons[action];
                     // Only the unit word differs: arrows for the bow, missiles for the missile
                     // gun, bullets for every other gun.
