@@ -45,12 +45,12 @@ namespace Sh
 
             public bool IsSoundEnabled()
             {
-                return soundEnabled == 1 ? true : false;
+                return soundEnabled == 1;
             }
 
             public bool IsMusicEnabled()
             {
-                return musicEnabled == 1 ? true : false;
+                return musicEnabled == 1;
             }
 
             public void ToggleSound()

@@ -49,8 +49,7 @@ namespace Sh
 
             public void SetAvatarPosition(Transform LevelPos)
             {
-                Vector3 pos = LevelPos.position;
-                PlayerAvatar.transform.position = pos;
+                PlayerAvatar.transform.position = LevelPos.position;
 
                 SetMapPosition();
             }

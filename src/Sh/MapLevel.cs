@@ -45,7 +45,7 @@ namespace Sh
                 CompletedLevel = Game.BinaryStorage._storage.completedLevel;
                 // LevelToLoad is zero-based: CompletedLevel 3 unlocks indices 0 to 3, labelled 1
                 // to 4. GodMode unlocks every level.
-                CanLoadLevel = LevelToLoad <= CompletedLevel ? true : false;
+                CanLoadLevel = LevelToLoad <= CompletedLevel;
 
                 if (Map._map.GodMode)
                 {

@@ -90,7 +90,7 @@ namespace Jaltetec.Game {
 			// This is the baseline for the shield bar percentage; the zero case is kept apart to
 			// avoid dividing by zero.
 			initialShield  = shieldHealth;
-			shieldEnabled  = (shieldHealth > 0) ? true : false;
+			shieldEnabled  = shieldHealth > 0;
 			mCharacter.UpdateShieldGraphic ();
 			if (initialShield > 0) {
 				m_gameUi.SetShieldUI ((float) shieldHealth / (float) initialShield * 100);

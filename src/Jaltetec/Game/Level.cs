@@ -75,10 +75,9 @@ namespace Jaltetec.Game
 
         public void CompleteCurrentLevel()
         {
-            int val = BinaryStorage._storage.completedLevel;
             // completedLevel only moves forward: replaying an earlier level leaves it unchanged.
             // Finishing LevelNumber 3 sets it to 4.
-            if (val <= LevelNumber)
+            if (BinaryStorage._storage.completedLevel <= LevelNumber)
                 BinaryStorage._storage.completedLevel = LevelNumber + 1;
         }
     }

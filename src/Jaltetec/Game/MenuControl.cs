@@ -68,7 +68,7 @@ namespace Jaltetec.Game{
 			Audio._audio.SetBools ();
 			// Any non-zero "Info" value means the story screen has been seen; ShowMap writes it as
 			// 1.
-			infoshown =(PlayerPrefs.GetInt ("Info", 0) == 0 ? false : true);
+			infoshown = PlayerPrefs.GetInt ("Info", 0) != 0;
 		}
 
 		public void SaveMenuData(){

@@ -54,8 +54,7 @@ public class FBSocial : MonoBehaviour {
 	/// scaled game time), decides between initializing Facebook and showing the menu.
 	/// </summary>
 	public IEnumerator CheckConnectionAndProceed() {
-		float startTime;
-		startTime = Time.time;
+		float startTime = Time.time;
 		Ping ping = new Ping (PingAddress);
 
 		while (true) {
@@ -200,8 +199,7 @@ public class FBSocial : MonoBehaviour {
 						Dictionary<string, object> entry = (Dictionary<string, object>) obj;
 						found = true;
 						
-						long temp = long.Parse(entry["score"].ToString());
-						SubmitScore(CurrentScore + temp);
+						SubmitScore(CurrentScore + long.Parse(entry["score"].ToString()));
 					}
 				}			
 				if(!found) {

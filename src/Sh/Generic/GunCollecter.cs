@@ -19,8 +19,7 @@ namespace Sh.Generic
         
             // This is checked every frame, so the pickup disappears right after being collected or
             // bought.
-            var unlocked = GameControl.m_control.m_weapon.IsWeaponUnlocked((int)gunType);
-            if (unlocked)
+            if (GameControl.m_control.m_weapon.IsWeaponUnlocked((int)gunType))
             {
                 Destroy(gameObject);
             }

@@ -204,7 +204,7 @@ namespace Sh.Generic
 
         public void ShootBullet(int type)
         {
-            var bullet = Instantiate(BulletPrefabs[type]) as GameObject;
+            var bullet = Instantiate(BulletPrefabs[type]);
             bullet.transform.position = BulletShootPoint.position;
             bullet.SetActive(true);
             // Bullets read the direction through SendMessage("Move"); a negative value flips their

@@ -267,7 +267,7 @@ namespace Sh.Generic
             foreach (object item in ShopList)
             {
                 Dictionary<string, object> shop_entry = (Dictionary<string, object>)item;
-                GameObject obj = Instantiate(ShopEntry) as GameObject;
+                GameObject obj = Instantiate(ShopEntry);
                 obj.transform.SetParent(ShopScrollview.transform, false);
                 // Action is copied into a local so each button's closure keeps its own pack.
                 int action = int.Parse(shop_entry["action"].ToString());
@@ -323,7 +323,7 @@ namespace Sh.Generic
             for (short i = 0; i < GameControl.GUN_COUNT; i++)
             {
                 bool isunlocked = GameControl.m_control.m_weapon.WeaponsUnlocked[i];
-                GameObject obj = Instantiate(isunlocked ? WeaponUnlockedEntry : WeaponLockedEntry) as GameObject;
+                GameObject obj = Instantiate(isunlocked ? WeaponUnlockedEntry : WeaponLockedEntry);
                 obj.transform.SetParent(WeaponScrollview.transform, false);
                 Transform header = obj.transform.Find("Header");
                 header.GetComponent<Text>().text = Strings.WeaponNames[i];
@@ -381,7 +381,7 @@ namespace Sh.Generic
             foreach (object item in ShopList)
             {
                 Dictionary<string, object> shop_entry = (Dictionary<string, object>)item;
-                GameObject obj = Instantiate(ShopEntry) as GameObject;
+                GameObject obj = Instantiate(ShopEntry);
                 obj.transform.SetParent(ShopScrollview.transform, false);
                 int action = int.Parse(shop_entry["action"].ToString());
                 Transform quantity = obj.transform.Find("Quantity");
@@ -405,7 +405,7 @@ namespace Sh.Generic
             foreach (object item in ShopList)
             {
                 Dictionary<string, object> shop_entry = (Dictionary<string, object>)item;
-                GameObject obj = Instantiate(ShopEntry) as GameObject;
+                GameObject obj = Instantiate(ShopEntry);
                 obj.transform.SetParent(ShopScrollview.transform, false);
                 int action = int.Parse(shop_entry["action"].ToString());
                 string quantity_string = string.Empty;
@@ -437,7 +437,7 @@ namespace Sh.Generic
             foreach (object item in ShopList)
             {
                 Dictionary<string, object> shop_entry = (Dictionary<string, object>)item;
-                GameObject obj = Instantiate(ShopEntry) as GameObject;
+                GameObject obj = Instantiate(ShopEntry);
                 obj.transform.SetParent(ShopScrollview.transform, false);
                 int action = int.Parse(shop_entry["action"].ToString());
                 Transform quantity = obj.transform.Find("Quantity");
